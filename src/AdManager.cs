@@ -65,7 +65,7 @@ public class AdManager : MonoBehaviour
         {
             need = 100;
         }
-        Debug.Log("bonusday " + need + 1);
+        Debug.Log("bonusday " + (need + 1));
         
         bonusesActive(need + 1);
         StartCoroutine(after15sec());
