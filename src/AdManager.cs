@@ -196,6 +196,8 @@ public class AdManager : MonoBehaviour
     /// </summary>
     private void Interstitial_OnAdClosed(object sender, System.EventArgs e)
     {
+        interstitial.OnAdClosed -= Interstitial_OnAdClosed;
+        interstitial.Destroy();
         RequestInterstitial();
         cntAd++;
         if (cntAd % 3 == 0)

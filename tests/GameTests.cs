@@ -127,6 +127,9 @@ public class GameTests
         Assert.Same(first, ads.interstitial);
         for (int i = 0; i < 10; i++) CategoryManager.instance.onBackClickIngame();
         Assert.NotSame(first, ads.interstitial);
+        var loaded = ads.interstitial;
+        first.Show();
+        Assert.Same(loaded, ads.interstitial);
         Assert.False(Find("NoAdsOffer").activeSelf);
         CategoryManager.instance.onBackClickIngame();
         Assert.True(Find("NoAdsOffer").activeSelf);
