@@ -68,22 +68,22 @@ public class AdManager : MonoBehaviour
         Debug.Log("bonusday " + (need + 1));
         
         bonusesActive(need + 1);
-        StartCoroutine(after15sec());
+        StartCoroutine(after2sec());
         StartCoroutine(after30sec(need));
     }
 
     /// <summary>
     /// The achievement unlocks only when at least two days have passed since first launch.
     /// </summary>
-    IEnumerator after30sec(int x)
+    IEnumerator after30sec(int need)
     {
         yield return new WaitForSeconds(30);
-        if (x > 1)
+        if (need > 1)
         {
             MyPlayService.UnlockAchievment("YOUR_ACHIEVEMENT_ID");
         }
     }
-    IEnumerator after15sec()
+    IEnumerator after2sec()
     {
         yield return new WaitForSeconds(2);
         RequestBanner();
@@ -96,12 +96,12 @@ public class AdManager : MonoBehaviour
 	/// </summary>
 	public void dailyBonusClaim()
     {
-        int hello = 0;
+        int claimed = 0;
         for(int i = 0; i < 7; i++)
         {
             if (((Color32)EngDailyBonus2[i].GetComponent<Text>().color).a == 255)
             {
-                hello += int.Parse(EngDailyBonus2[i].GetComponent<Text>().text);
+                claimed += int.Parse(EngDailyBonus2[i].GetComponent<Text>().text);
                 catmanagerEng.MoneyIncreased(int.Parse(EngDailyBonus2[i].GetComponent<Text>().text));
 				if(i != 7)
 				{
@@ -109,9 +109,9 @@ public class AdManager : MonoBehaviour
 				}
             }
         }
-        if (hello > 0)
+        if (claimed > 0)
         {
-            coinsRewardnum.text = "+" + hello;
+            coinsRewardnum.text = "+" + claimed;
             GameObject temp = Instantiate(coinsRewardAnim, parent);
             temp.SetActive(true);
 
