@@ -29,32 +29,32 @@ public class RateOurApp : MonoBehaviour
     }
 
      
-    public void PointerEnter(Button butt)
+    public void PointerEnter(Button button)
     {
-        for (int i = 0; i < int.Parse(butt.name); i++)
+        for (int i = 0; i < int.Parse(button.name); i++)
         {
             buttons[i].sprite = on;
         }
-        for (int i = int.Parse(butt.name); i < 5; i++)
+        for (int i = int.Parse(button.name); i < 5; i++)
         {
             buttons[i].sprite = off;
         }
     }
 
 
-    public void PointerClick(Button butt)
+    public void PointerClick(Button button)
     {
-        for (int i = 0; i < int.Parse(butt.name); i++)
+        for (int i = 0; i < int.Parse(button.name); i++)
         {
             buttons[i].sprite = on;
         }
-        for (int i = int.Parse(butt.name); i < 5; i++)
+        for (int i = int.Parse(button.name); i < 5; i++)
         {
             buttons[i].sprite = off;
         }
         message.closeScroll();
 
-        if (int.Parse(butt.name) >= 3)
+        if (int.Parse(button.name) >= 3)
         {
             Application.OpenURL("market://details?id=" + bandle);
             PlayerPrefs.SetString("rated", "Rated");
