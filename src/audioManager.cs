@@ -12,7 +12,7 @@ public class audioManager : MonoBehaviour
     public AudioClip success;
     public GameObject audiosource;
     public GameObject background;
-    public static bool musicOFf;
+    public static bool musicOff;
 
     public static audioManager instance;
 
